@@ -1,0 +1,9 @@
+namespace MoviePosterCommon
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class PlaceholderClass
+    {
+    }
+}
