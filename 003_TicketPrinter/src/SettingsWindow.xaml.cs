@@ -50,6 +50,7 @@ namespace TicketPrinter
 
             //get doc dir
             docDir = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SYSALIX_TicketMaker");
+            Directory.CreateDirectory(docDir);
 
             //import priors
             if (File.Exists(System.IO.Path.Combine(docDir, "settings.xml")))
