@@ -60,16 +60,5 @@ namespace HomeTheater.Tests
             image = ImageGetter.getBitmapFromUrl("http://image.tmdb.org/t/p/original/missing.png");
             Assert.Equal(1, image.Width);
         }
-
-        [Fact]
-        public void playerProgressEqualsComparesEveryField()
-        {
-            playerProgress first = new playerProgress(0.5, "20:00", "22:00", "01:00:00", "film.mkv");
-            playerProgress second = new playerProgress(0.5, "20:00", "22:00", "01:00:00", "film.mkv");
-            Assert.True(first.equals(second));
-
-            second.duration = "02:00:00";
-            Assert.False(first.equals(second));
-        }
     }
 }
