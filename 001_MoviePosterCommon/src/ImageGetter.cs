@@ -43,12 +43,12 @@ namespace MoviePosterCommon
             try
             {
                 var webRequest = (HttpWebRequest)HttpWebRequest.Create(url);
-                var httpWebResponse = (HttpWebResponse)webRequest.GetResponse();
-                var responseStream = httpWebResponse.GetResponseStream();
-                bmp = System.Drawing.Image.FromStream(responseStream);
-
-                //Clean up
-                responseStream.Close();
+                // The response and its stream are closed even when the data is not an image.
+                using (var httpWebResponse = (HttpWebResponse)webRequest.GetResponse())
+                using (var responseStream = httpWebResponse.GetResponseStream())
+                {
+                    bmp = System.Drawing.Image.FromStream(responseStream);
+                }
             }
             catch (Exception e)
             {
@@ -227,9 +227,11 @@ namespace MoviePosterCommon
                 // as given, so it must carry its own leading slash.
                 string sizedProfileUrl = baseUrl + size;
                 System.Net.WebRequest wr = System.Net.WebRequest.Create(sizedProfileUrl + poster_path);
-                System.Net.WebResponse response = wr.GetResponse();
-                System.Drawing.Image retreivedimage = System.Drawing.Image.FromStream(response.GetResponseStream());
-                selectedImage = ImageGetter.GetBitmapFromImage(retreivedimage);
+                using (System.Net.WebResponse response = wr.GetResponse())
+                using (System.Drawing.Image retreivedimage = System.Drawing.Image.FromStream(response.GetResponseStream()))
+                {
+                    selectedImage = ImageGetter.GetBitmapFromImage(retreivedimage);
+                }
 
             }
             catch (Exception e)

@@ -244,10 +244,10 @@ namespace MoviePosterCommon
                 {
                     genre = movie.genres[0].name;
                 }
-                if (movie.release_date != null)
+                if (!string.IsNullOrEmpty(movie.release_date))
                 {
-                    // Only the year is kept. A value the converter cannot parse throws and ends
-                    // the constructor, leaving year at 0.
+                    // Only the year is kept; no date leaves year at 0. A value the converter
+                    // cannot parse throws and ends the constructor, leaving year at 0.
                     year = ((DateTime)converter.ConvertFromString(movie.release_date)).Year;
                 }
             }

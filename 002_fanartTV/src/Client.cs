@@ -55,12 +55,14 @@ namespace fanartTV
                 // The v3 TV endpoint takes the ID in the path and the key as a query parameter.
                 string url = "http://webservice.fanart.tv/v3/tv/" + imdbid + "?api_key=" + apiKey;
 
-                System.Net.WebClient wc = new System.Net.WebClient();
-                System.IO.Stream input = wc.OpenRead(url);
-                System.IO.StreamReader sr = new System.IO.StreamReader(input);
-                string strData = sr.ReadToEnd();
-                JObject jsData = JObject.Parse(strData);
-                input.Close();
+                JObject jsData;
+                using (System.Net.WebClient wc = new System.Net.WebClient())
+                using (System.IO.Stream input = wc.OpenRead(url))
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(input))
+                {
+                    string strData = sr.ReadToEnd();
+                    jsData = JObject.Parse(strData);
+                }
 
                 JToken jdata = jsData;
 
@@ -161,14 +163,15 @@ namespace fanartTV
                 // value goes into the path unchanged.
                 string url = "http://api.fanart.tv/webservice/movie/" + apiKey + "/" + imdbid + "/json/" + type + "/" + sort + "/2/";
 
-                System.Net.WebClient wc = new System.Net.WebClient();
-                System.IO.Stream input = wc.OpenRead(url);
-                System.IO.StreamReader reader = new System.IO.StreamReader(input);
-
-                // Only the first line of the body is parsed, so this assumes the service returns
-                // the JSON on a single line.
-                JObject jsData = JObject.Parse(reader.ReadLine());
-                input.Close();
+                JObject jsData;
+                using (System.Net.WebClient wc = new System.Net.WebClient())
+                using (System.IO.Stream input = wc.OpenRead(url))
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(input))
+                {
+                    // Only the first line of the body is parsed, so this assumes the service returns
+                    // the JSON on a single line.
+                    jsData = JObject.Parse(reader.ReadLine());
+                }
 
                 var propertyNames = jsData.Properties().Select(p => p.Name).ToList();
                 if (propertyNames != null && propertyNames.Count > 0)

@@ -117,6 +117,7 @@ namespace TicketPrinter
             textBoxDefaultAudioText.Text = setting.defaultAudioText;
             textBoxDefaultAudioImage.Text = setting.defaultAudioImage;
             lastTicketNumber.Value = setting.lastTicketNumber;
+            lastUsedLayout = setting.lastUsedLayout;
             textBoxDefaultSourceText.Text = setting.defaultSourceText;
             textBoxDefaultSourceImage.Text = setting.defaultSourceImage;
             textBoxDefaultLayout.Text = setting.defaultLayout;
@@ -148,16 +149,20 @@ namespace TicketPrinter
             {
                 colorSchemeList.Add((ColorScheme)li.Tag);
             }
-            saveColorSchemes(System.IO.Path.Combine(docDir, "colors.xml"), colorSchemeList);
+            bool colorsSaved = saveColorSchemes(System.IO.Path.Combine(docDir, "colors.xml"), colorSchemeList);
             // Most values are read from the controls rather than from the settings argument, so
             // whatever is on screen at Save is what gets written.
-            saveTheaterInfo(System.IO.Path.Combine(docDir, "settings.xml"), settings);
+            bool settingsSaved = saveTheaterInfo(System.IO.Path.Combine(docDir, "settings.xml"), settings);
             // True tells the caller of ShowDialog that both files were written from this dialog.
-            this.DialogResult = true;
-            this.Close();
+            // After a failure the dialog stays open, so Save can be tried again.
+            if (colorsSaved && settingsSaved)
+            {
+                this.DialogResult = true;
+                this.Close();
+            }
         }
 
-        private void saveColorSchemes(string filename, List<ColorScheme> colors)
+        private bool saveColorSchemes(string filename, List<ColorScheme> colors)
         {
             try
             {
@@ -238,15 +243,17 @@ namespace TicketPrinter
                 }
 
                 doc.Save(filename);
+                return true;
             }
 
-            catch
+            catch (Exception e)
             {
-
+                System.Windows.MessageBox.Show("Could not save " + filename + ": " + e.Message);
+                return false;
             }
         }
 
-        private void saveTheaterInfo(string filename, Settings setting)
+        private bool saveTheaterInfo(string filename, Settings setting)
         {
             try
             {
@@ -273,11 +280,12 @@ namespace TicketPrinter
 
                 XmlNode printWidth = doc.CreateNode(XmlNodeType.Element, "PrintWidth", null);
                 // Values are written with the current culture's decimal format.
-                printWidth.InnerText = ticketWidth.Value.Value.ToString();
+                // An empty up-down writes the value the dialog was opened with.
+                printWidth.InnerText = (ticketWidth.Value ?? setting.printWidth).ToString();
                 root.AppendChild(printWidth);
 
                 XmlNode printHeight = doc.CreateNode(XmlNodeType.Element, "PrintHeight", null);
-                printHeight.InnerText = ticketHeight.Value.Value.ToString();
+                printHeight.InnerText = (ticketHeight.Value ?? setting.printHeight).ToString();
                 root.AppendChild(printHeight);
 
                 XmlNode printMaintainRatio = doc.CreateNode(XmlNodeType.Element, "MaintainPrintAspect", null);
@@ -287,15 +295,15 @@ namespace TicketPrinter
                 root.AppendChild(printMaintainRatio);
 
                 XmlNode printGap = doc.CreateNode(XmlNodeType.Element, "PrintGap", null);
-                printGap.InnerText = ticketGap.Value.Value.ToString();
+                printGap.InnerText = (ticketGap.Value ?? setting.printGap).ToString();
                 root.AppendChild(printGap);
 
                 XmlNode printQty = doc.CreateNode(XmlNodeType.Element, "PrintQuantity", null);
-                printQty.InnerText = ticketQty.Value.Value.ToString();
+                printQty.InnerText = (ticketQty.Value ?? setting.printQuantity).ToString();
                 root.AppendChild(printQty);
 
                 XmlNode ticketNumber = doc.CreateNode(XmlNodeType.Element, "TicketNumber", null);
-                ticketNumber.InnerText = lastTicketNumber.Value.Value.ToString();
+                ticketNumber.InnerText = (lastTicketNumber.Value ?? setting.lastTicketNumber).ToString();
                 root.AppendChild(ticketNumber);
 
                 XmlNode theaterName = doc.CreateNode(XmlNodeType.Element, "TheaterName", null);
@@ -347,11 +355,13 @@ namespace TicketPrinter
                 root.AppendChild(seating);
 
                 doc.Save(filename);
+                return true;
             }
 
-            catch
+            catch (Exception e)
             {
-
+                System.Windows.MessageBox.Show("Could not save " + filename + ": " + e.Message);
+                return false;
             }
         }
 
@@ -415,8 +425,9 @@ namespace TicketPrinter
 
             tile.elements.Add(element);
 
-            // The Bitmap made above is replaced by the generator's result. The cast below assumes
-            // that result is a Bitmap.
+            // The Bitmap made above is released and replaced by the generator's result. The cast
+            // below assumes that result is a Bitmap.
+            outImage.Dispose();
             outImage = TicketGenerator.createTicket(tile, 1.0, new List<int>());
 
             return (System.Drawing.Bitmap) outImage;
@@ -453,6 +464,7 @@ namespace TicketPrinter
 
             tile.elements.Add(element);
 
+            outImage.Dispose();
             outImage = TicketGenerator.createTicket(tile, 1.0, new List<int>());
 
             return (System.Drawing.Bitmap)outImage;
@@ -516,7 +528,9 @@ namespace TicketPrinter
                     bitmapimage.CacheOption = BitmapCacheOption.OnLoad;
                     bitmapimage.EndInit();
                 }
-                
+                // Every caller passes a bitmap made only for this copy, so it is released here,
+                // and an image file that it was read from is no longer held open.
+                bitmap.Dispose();
             }
             return bitmapimage;
         }

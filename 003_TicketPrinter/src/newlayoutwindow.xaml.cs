@@ -25,10 +25,9 @@ namespace TicketPrinter
 
             ticket.Author = this.authorTextBox.Text;
 
-            // Both up-downs must hold a number; an empty one has a null Value, and reading .Value
-            // then throws.
-            ticket.height = this.heightUpDown.Value.Value;
-            ticket.width = this.widthUpDown.Value.Value;
+            // An empty up-down has a null Value and keeps the layout's default size.
+            ticket.height = this.heightUpDown.Value ?? ticket.height;
+            ticket.width = this.widthUpDown.Value ?? ticket.width;
 
             ticket.Name = this.nameTextBox.Text;
 
