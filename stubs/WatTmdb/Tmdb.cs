@@ -1,5 +1,5 @@
 // Stand-in for the TMDB v3 client library: a small client written from its callers in
-// 001_MoviePosterCommon, with only the calls and fields that they use. It sends real HTTP
+// MoviePosterCommon, with only the calls and fields that they use. It sends real HTTP
 // requests to the TMDB v3 API and reads the JSON with Newtonsoft.Json.
 using System.Collections.Generic;
 using System.Net;
