@@ -47,24 +47,21 @@ namespace fanartTV
         /// caller gets empty strings and empty lists rather than an exception. type and sort are
         /// not used by this endpoint.
         /// </summary>
-        public TVData getTVData(string imdbid, string type, string sort)
+        public TVData getTVData(string tvdbid, string type, string sort)
         {
             TVData retTVData = new TVData();
             try
             {
                 // The v3 TV endpoint takes the ID in the path and the key as a query parameter.
-                string url = "http://webservice.fanart.tv/v3/tv/" + imdbid + "?api_key=" + apiKey;
+                string url = "http://webservice.fanart.tv/v3/tv/" + tvdbid + "?api_key=" + apiKey;
 
-                JObject jsData;
+                JToken jdata;
                 using (System.Net.WebClient wc = new System.Net.WebClient())
                 using (System.IO.Stream input = wc.OpenRead(url))
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(input))
                 {
-                    string strData = sr.ReadToEnd();
-                    jsData = JObject.Parse(strData);
+                    jdata = JObject.Parse(sr.ReadToEnd());
                 }
-
-                JToken jdata = jsData;
 
                 // An explicit string cast of a missing key gives null, so name or thetvdb_id can
                 // be null even though the constructor set them to "".
@@ -136,11 +133,11 @@ namespace fanartTV
                     bool foundEn = false;
                     for (int i = 0; i < jsArr3.Count  && foundEn == false; i++)
                     {
-                        TVBanner newMovie = new TVBanner();
-                        getFanartbase(jsArr3[i], newMovie);
-                        if (newMovie.lang.ToLower() == "en")
+                        TVBanner tvBanner = new TVBanner();
+                        getFanartbase(jsArr3[i], tvBanner);
+                        if (tvBanner.lang.ToLower() == "en")
                         {
-                            retTVData.TVBanner.Add(newMovie);
+                            retTVData.TVBanner.Add(tvBanner);
                             foundEn = true;
                         }
                     }
@@ -282,11 +279,11 @@ namespace fanartTV
                     for (int i = 0; i < jsArr3.Count && foundEn == false; i++)
                     {
                         
-                        HDMovieClearArt newMovie = new HDMovieClearArt();
-                        getFanartbase(jsArr3[i], newMovie);
-                        if (newMovie.lang.ToLower() == "en")
+                        HDMovieClearArt hdMovieClearArt = new HDMovieClearArt();
+                        getFanartbase(jsArr3[i], hdMovieClearArt);
+                        if (hdMovieClearArt.lang.ToLower() == "en")
                         {
-                            retMovieData.HDMovieClearArt.Add(newMovie);
+                            retMovieData.HDMovieClearArt.Add(hdMovieClearArt);
                             foundEn = true;
                         }
                     }
@@ -298,11 +295,11 @@ namespace fanartTV
                     bool foundEn = false;
                     for (int i = 0; i < jsArr4.Count && foundEn == false; i++)
                     {
-                        MovieBackground newMovie = new MovieBackground();
-                        getFanartbase(jsArr4[i], newMovie);
-                        if (newMovie.lang.ToLower() == "en")
+                        MovieBackground movieBackground = new MovieBackground();
+                        getFanartbase(jsArr4[i], movieBackground);
+                        if (movieBackground.lang.ToLower() == "en")
                         {
-                            retMovieData.MovieBackground.Add(newMovie);
+                            retMovieData.MovieBackground.Add(movieBackground);
                             foundEn = true;
                         }
                     }
@@ -314,11 +311,11 @@ namespace fanartTV
                     bool foundEn = false;
                     for (int i = 0; i < jsArr5.Count && foundEn == false; i++)
                     {
-                        MovieThumb newMovie = new MovieThumb();
-                        getFanartbase(jsArr5[i], newMovie);
-                        if (newMovie.lang.ToLower() == "en")
+                        MovieThumb movieThumb = new MovieThumb();
+                        getFanartbase(jsArr5[i], movieThumb);
+                        if (movieThumb.lang.ToLower() == "en")
                         {
-                            retMovieData.MovieThumb.Add(newMovie);
+                            retMovieData.MovieThumb.Add(movieThumb);
                             foundEn = true;
                         }
                     }
@@ -329,11 +326,11 @@ namespace fanartTV
                     bool foundEn = false;
                     for (int i = 0; i < jsArr6.Count && foundEn == false; i++)
                     {
-                        MovieBanner newMovie = new MovieBanner();
-                        getFanartbase(jsArr6[i], newMovie);
-                        if (newMovie.lang.ToLower() == "en")
+                        MovieBanner movieBanner = new MovieBanner();
+                        getFanartbase(jsArr6[i], movieBanner);
+                        if (movieBanner.lang.ToLower() == "en")
                         {
-                            retMovieData.MovieBanner.Add(newMovie);
+                            retMovieData.MovieBanner.Add(movieBanner);
                             foundEn = true;
                         }
                     }
