@@ -77,7 +77,6 @@ namespace MoviePosterCommon
                     var imdbclean = imdbid.Contains('_') ? imdbid.Substring(0, imdbid.IndexOf('_')) : imdbid;
                     MovieData data = client.getMovieData(imdbclean, fanartTV.Type.all, Sort.mostPopular);
                     data.imdb_id = imdbid;
-                    WebClient wbClient = new WebClient();
 
                     if (data.MovieBackground.Count > 0)
                     {
@@ -245,7 +244,7 @@ namespace MoviePosterCommon
         /// </summary>
         public static BitmapImage GetBitmapFromImage(System.Drawing.Image retreievedImage)
         {
-            BitmapImage jpeg = new BitmapImage();
+            BitmapImage bitmapImage = new BitmapImage();
             try
             {
                 using (var memory = new MemoryStream())
@@ -253,22 +252,22 @@ namespace MoviePosterCommon
                     retreievedImage.Save(memory, System.Drawing.Imaging.ImageFormat.Png);
                     memory.Position = 0;
 
-                    jpeg.BeginInit();
-                    jpeg.StreamSource = memory;
+                    bitmapImage.BeginInit();
+                    bitmapImage.StreamSource = memory;
                     // OnLoad reads all pixels during EndInit, which is required because the stream
                     // is disposed when the using block ends.
-                    jpeg.CacheOption = BitmapCacheOption.OnLoad;
-                    jpeg.EndInit();
+                    bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                    bitmapImage.EndInit();
                     // Freezing lets the image be used on threads other than the one that created
                     // it.
-                    jpeg.Freeze();
+                    bitmapImage.Freeze();
                 }
             }
             catch (Exception e)
             {
                 Console.WriteLine("Error in GetBipmapFromImage");
             }
-            return jpeg;
+            return bitmapImage;
         }
     }
 }

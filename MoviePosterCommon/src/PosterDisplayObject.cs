@@ -114,11 +114,9 @@ namespace MoviePosterCommon
                 ShowMotionPoster = false;
                 resolution = "0";
 
-                int tmdbid = tv.id;
                 imdbid = Convert.ToString(tv.id);
                 thumbnail = tv.poster_path == null ? "" : tv.poster_path;
 
-                System.ComponentModel.DateTimeConverter converter = new System.ComponentModel.DateTimeConverter();
                 if (tv.networks.Count > 0)
                 {
                     studio = tv.networks[0].name.ToLower();
@@ -155,11 +153,11 @@ namespace MoviePosterCommon
                 TmdbMovieReleases release = tmdb.GetMovieReleases(movie.id);
                 if (release != null)
                 {
-                    foreach (ReleaseCountry release_date in release.countries)
+                    foreach (ReleaseCountry releaseCountry in release.countries)
                     {
-                        if (release_date.iso_3166_1 == "US")
+                        if (releaseCountry.iso_3166_1 == "US")
                         {
-                            mpaaRating = release_date.certification;
+                            mpaaRating = releaseCountry.certification;
                         }
                     }
                 }
@@ -190,7 +188,6 @@ namespace MoviePosterCommon
                 videoCodec = "";
                 try
                 {
-                    int time = movie.runtime;
                     totalTime = Convert.ToDouble(movie.runtime);
                 }
                 catch
