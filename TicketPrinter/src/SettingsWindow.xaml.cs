@@ -73,8 +73,8 @@ namespace TicketPrinter
                 colorSchemes = new List<ColorScheme>();
                 // With no colors.xml there is always one scheme, so the list box never starts
                 // empty.
-                ColorScheme define = new ColorScheme(System.Guid.Empty.ToString(), "Default Color Scheme", System.Drawing.Color.White, System.Drawing.Color.LightGray, System.Drawing.Color.Blue, System.Drawing.Color.DarkBlue, System.Drawing.Color.Blue, System.Drawing.Color.Blue, System.Drawing.Color.LightGray, System.Drawing.Color.LightGray);
-                colorSchemes.Add(define);
+                ColorScheme defaultScheme = new ColorScheme(System.Guid.Empty.ToString(), "Default Color Scheme", System.Drawing.Color.White, System.Drawing.Color.LightGray, System.Drawing.Color.Blue, System.Drawing.Color.DarkBlue, System.Drawing.Color.Blue, System.Drawing.Color.Blue, System.Drawing.Color.LightGray, System.Drawing.Color.LightGray);
+                colorSchemes.Add(defaultScheme);
             }
             // Settings are filled first. Setting an image path TextBox raises its TextChanged
             // handler, which writes the same path back into settings and loads the preview.
@@ -318,29 +318,29 @@ namespace TicketPrinter
                 logoImage.InnerText = this.textBoxDefaultTheaterLogoImage.Text;
                 root.AppendChild(logoImage);
 
-                XmlNode qrImage = doc.CreateNode(XmlNodeType.Element, "DefaultAudioFormatImage", null);
-                qrImage.InnerText = this.textBoxDefaultAudioImage.Text;
-                root.AppendChild(qrImage);
+                XmlNode audioImage = doc.CreateNode(XmlNodeType.Element, "DefaultAudioFormatImage", null);
+                audioImage.InnerText = this.textBoxDefaultAudioImage.Text;
+                root.AppendChild(audioImage);
 
-                XmlNode qrText = doc.CreateNode(XmlNodeType.Element, "DefaultAudioFormatText", null);
-                qrText.InnerText = this.textBoxDefaultAudioText.Text;
-                root.AppendChild(qrText);
+                XmlNode audioText = doc.CreateNode(XmlNodeType.Element, "DefaultAudioFormatText", null);
+                audioText.InnerText = this.textBoxDefaultAudioText.Text;
+                root.AppendChild(audioText);
 
-                XmlNode mpaaImage = doc.CreateNode(XmlNodeType.Element, "DefaultVideoResolutionImage", null);
-                mpaaImage.InnerText = this.textBoxDefaultVideoImage.Text;
-                root.AppendChild(mpaaImage);
+                XmlNode videoImage = doc.CreateNode(XmlNodeType.Element, "DefaultVideoResolutionImage", null);
+                videoImage.InnerText = this.textBoxDefaultVideoImage.Text;
+                root.AppendChild(videoImage);
 
-                XmlNode mpaaText = doc.CreateNode(XmlNodeType.Element, "DefaultVideoResolutionText", null);
-                mpaaText.InnerText = this.textBoxDefaultVideoText.Text;
-                root.AppendChild(mpaaText);
+                XmlNode videoText = doc.CreateNode(XmlNodeType.Element, "DefaultVideoResolutionText", null);
+                videoText.InnerText = this.textBoxDefaultVideoText.Text;
+                root.AppendChild(videoText);
 
-                XmlNode distributorImage = doc.CreateNode(XmlNodeType.Element, "DefaultSourceImage", null);
-                distributorImage.InnerText = this.textBoxDefaultSourceImage.Text;
-                root.AppendChild(distributorImage);
+                XmlNode sourceImage = doc.CreateNode(XmlNodeType.Element, "DefaultSourceImage", null);
+                sourceImage.InnerText = this.textBoxDefaultSourceImage.Text;
+                root.AppendChild(sourceImage);
 
-                XmlNode distributorText = doc.CreateNode(XmlNodeType.Element, "DefaultSourceText", null);
-                distributorText.InnerText = this.textBoxDefaultSourceText.Text;
-                root.AppendChild(distributorText);
+                XmlNode sourceText = doc.CreateNode(XmlNodeType.Element, "DefaultSourceText", null);
+                sourceText.InnerText = this.textBoxDefaultSourceText.Text;
+                root.AppendChild(sourceText);
 
                 XmlNode price = doc.CreateNode(XmlNodeType.Element, "StandardAdmissionPrice", null);
                 price.InnerText = this.textBoxDefaultPrice.Text;
@@ -493,13 +493,13 @@ namespace TicketPrinter
 
         private void addNewColorScheme()
         {
-            ColorScheme define = new ColorScheme(System.Guid.Empty.ToString(), "New Color Scheme", System.Drawing.Color.White, System.Drawing.Color.LightGray, System.Drawing.Color.Blue, System.Drawing.Color.DarkBlue, System.Drawing.Color.Blue, System.Drawing.Color.Blue, System.Drawing.Color.LightGray, System.Drawing.Color.LightGray);
+            ColorScheme newScheme = new ColorScheme(System.Guid.Empty.ToString(), "New Color Scheme", System.Drawing.Color.White, System.Drawing.Color.LightGray, System.Drawing.Color.Blue, System.Drawing.Color.DarkBlue, System.Drawing.Color.Blue, System.Drawing.Color.Blue, System.Drawing.Color.LightGray, System.Drawing.Color.LightGray);
             // The new scheme is added both to the field and to the list box. Only the list box
             // entry is saved.
-            colorSchemes.Add(define);
+            colorSchemes.Add(newScheme);
             ListBoxItem li = new ListBoxItem();
-            li.Content = define.name;
-            li.Tag = define;
+            li.Content = newScheme.name;
+            li.Tag = newScheme;
             // The new item is not selected, so the pickers keep showing the previous scheme until
             // the user clicks it.
             colorSchemesListBox.Items.Add(li);
